@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Holds only a texture name.
+/// </summary>
+public class ItemMainInfo : MonoBehaviour {
+	public string textureName;
+}
