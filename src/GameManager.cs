@@ -46,6 +46,12 @@ public class GameManager : MonoBehaviour {
 			
 			instance = this;
 			currentColor = Color.white;
+			
+			// Saved paintings, written encrypted by PaintMain.savePaint; none before the first save.
+			DrawingsDic = Utils.ConvertSerializableToDrawingsDictionary(Utils.DeserializeFromXMLFile<List<DrawingsDicSerializable>>(Utils.GetResourcesPath() + "/drawingsDic.dat"));
+			if(DrawingsDic == null) {
+				DrawingsDic = new Dictionary<string, List<string>>();
+			}
 		}
 	}
 	
