@@ -146,8 +146,8 @@ public class Utils
 				Color texture = background.GetPixel(i,j);
 				Color pattern = new Color(0,0,0,0);
 
-				if(i >= padX && j <= watermark.height){
-					pattern = watermark.GetPixel(i,j);
+				if(i >= padX && j < watermark.height){
+					pattern = watermark.GetPixel(i - padX,j);
 				}
 
 				// This blends the watermark over the background, and the mark's colour is added
@@ -743,12 +743,12 @@ public class Utils
 	}
 
 	/// <summary>
-	/// This compares channels 1 to 3 (g, b, a) only. A difference equal to sensetivity counts as
+	/// This compares channels 0 to 2 (r, g, b) only. A difference equal to sensetivity counts as
 	/// unequal.
 	/// </summary>
 	public static bool _colorEquals(Color a, Color b, float sensetivity)
 	{
-		if(Mathf.Abs(a[1] - b[1]) < sensetivity && Mathf.Abs(a[2] - b[2]) < sensetivity && Mathf.Abs(a[3] - b[3]) < sensetivity)
+		if(Mathf.Abs(a[0] - b[0]) < sensetivity && Mathf.Abs(a[1] - b[1]) < sensetivity && Mathf.Abs(a[2] - b[2]) < sensetivity)
 		{
 			return true;
 		}
