@@ -74,10 +74,10 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// One frame: Start for what has not started, Update, coroutines, then the Destroy calls
-		/// and a scene load asked for during the frame.
+		/// One frame: Start for what has not started, the host's input events, Update, coroutines,
+		/// then the Destroy calls and a scene load asked for during the frame.
 		/// </summary>
-		public static void Frame() {
+		public static void Frame(Action events = null) {
 			frame++;
 			Time.deltaTime = FrameTime;
 			Time.time += FrameTime;
@@ -87,6 +87,9 @@ namespace UnityEngine {
 					mb.started = true;
 					Call(mb, "Start");
 				}
+			}
+			if (events != null) {
+				events();
 			}
 			foreach (MonoBehaviour mb in live) {
 				if (mb && mb.started && mb.enabled && mb.gameObject.activeInHierarchy) {
