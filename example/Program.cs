@@ -63,7 +63,12 @@ public static class Program {
 			PlayerLoop.Run(Number(words[1]));
 			break;
 		case "show":
-			Show(words.Length > 1 ? GameObject.Find(words[1]) : null);
+			GameObject under = words.Length > 1 ? GameObject.Find(words[1]) : null;
+			if (words.Length > 1 && under == null) {
+				Console.WriteLine("no active object " + words[1]);
+			} else {
+				Show(under);
+			}
 			break;
 		case "pause":
 			PlayerLoop.Pause(true);
