@@ -228,10 +228,6 @@ namespace UnityEngine {
 			return owner.GetComponentInChildren<T>();
 		}
 
-		public T[] GetComponentsInChildren<T>() {
-			return owner.GetComponentsInChildren<T>();
-		}
-
 		public void SendMessage(string methodName, object value, SendMessageOptions options) {
 			owner.SendMessage(methodName, value, options);
 		}
@@ -267,14 +263,6 @@ namespace UnityEngine {
 
 		public Transform root {
 			get { return parentTransform == null ? this : parentTransform.root; }
-		}
-
-		public int childCount {
-			get { return children.Count; }
-		}
-
-		public Transform GetChild(int index) {
-			return children[index];
 		}
 
 		/// <summary>
