@@ -150,23 +150,19 @@ namespace UnityEngine {
 		/// The object itself first, then its active descendants in hierarchy order.
 		/// </summary>
 		public T[] GetComponentsInChildren<T>() {
-			List<T> found = new List<T>();
-			Collect(found, true);
-			return found.ToArray();
-		}
-
-		void Collect<T>(List<T> found, bool self) {
-			if (!self && !active) {
-				return;
+			List<GameObject> objects = new List<GameObject> { this };
+			foreach (Transform child in transform.children) {
+				objects.AddRange(PlayerLoop.ActiveObjects(child.gameObject));
 			}
-			foreach (Component c in components) {
-				if (c is T) {
-					found.Add((T)(object)c);
+			List<T> found = new List<T>();
+			foreach (GameObject go in objects) {
+				foreach (Component c in go.components) {
+					if (c is T) {
+						found.Add((T)(object)c);
+					}
 				}
 			}
-			foreach (Transform child in transform.children) {
-				child.gameObject.Collect(found, false);
-			}
+			return found.ToArray();
 		}
 
 		/// <summary>
