@@ -20,7 +20,7 @@ public class AchievementTests {
 	/// real time is given for an award to come and for its banner to start sliding down.
 	/// </summary>
 	static string Fill(int swatch) {
-		string log = Game.Run("click ButtonTint", "click ItemTint(Clone) " + swatch, "click ButtonPaint", "mouse 100 256", "click RawImage", "wait 0.2");
+		string log = Game.Fill(swatch, 100, 256);
 		Transform banner = GameObject.Find("Container").transform;
 		for (int i = 0; i < 50 && !(log.Contains("NewAchievement") && banner.localPosition.y < 0); i++) {
 			Thread.Sleep(10);

@@ -56,6 +56,13 @@ static class Game {
 		return printed;
 	}
 
+	/// <summary>
+	/// Picks the Nth swatch, then paints at screen point (x, y) and lets the fill finish.
+	/// </summary>
+	public static string Fill(int swatch, float x, float y) {
+		return Run("click ButtonTint", "click ItemTint(Clone) " + swatch, "click ButtonPaint", "mouse " + x + " " + y, "click RawImage", "wait 0.2");
+	}
+
 	public static T Find<T>(string name) {
 		GameObject go = GameObject.Find(name);
 		return go == null ? default(T) : go.GetComponent<T>();

@@ -20,7 +20,7 @@ public class PaintSceneTests {
 	}
 
 	static string Fill(int swatch, int x, int y) {
-		return Game.Run("click ButtonTint", "click ItemTint(Clone) " + swatch, "click ButtonPaint", "mouse " + (x + 236) + " " + (y + 246), "click RawImage", "wait 0.2");
+		return Game.Fill(swatch, x + 236, y + 246);
 	}
 
 	[Fact]
