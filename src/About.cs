@@ -31,7 +31,7 @@ public class About : MonoBehaviour
 		string mailSubject = EvviRelLocale.Instance.Value["mainEmailSubject"];
 		#if UNITY_ANDROID
 		if (email.Length > 0)
-			EtceteraAndroid.showEmailComposer (email, string.Empty, string.Empty, false);
+			EtceteraAndroid.showEmailComposer (email, mailSubject, string.Empty, false);
 		#endif
 	}
 

@@ -150,7 +150,7 @@ public class MainSceneTests {
 		Assert.Equal("Made by the studio", Game.Find<Text>("MadeBy").text);
 		Assert.Equal("Version 1.0", Game.Find<Text>("Version").text);
 		Assert.Contains("EtceteraAndroid: web view http://www.studio.example", Game.Run("click Site"));
-		Assert.Contains("EtceteraAndroid: e-mail composer to contact@studio.example", Game.Run("click Email"));
+		Assert.Contains("EtceteraAndroid: e-mail composer to contact@studio.example subject \"Colouring book\"", Game.Run("click Email"));
 		Game.Run("click CloseAbout");
 		Assert.Null(GameObject.Find("About"));
 	}
