@@ -96,6 +96,7 @@ public class PaintMain : MonoBehaviour {
 		yield return www as WWW;
 
         tex = www.texture as Texture2D;
+        www.Dispose();
 
         Vector2 size = new Vector2(tex.width, tex.height);
 
@@ -130,7 +131,7 @@ public class PaintMain : MonoBehaviour {
     void Pinch() {
         if (Input.touchCount == 0 && checkEndPinch) {
             action = lastAction;
-            ClickBtnPaint();
+            scrollView.enabled = true;
             checkEndPinch = false;
         }
 

@@ -126,7 +126,7 @@ public class PaintSceneTests {
 	}
 
 	[Fact]
-	public void PinchZoomsThePaintCanvasWithinItsBoundsAndThenPaints() {
+	public void PinchZoomsThePaintCanvasWithinItsBoundsAndKeepsTheTool() {
 		OpenDrawing();
 		Canvas canvas = Game.Find<Canvas>("CanvasPaint");
 		Game.Run("pinch 40");
@@ -141,7 +141,8 @@ public class PaintSceneTests {
 		}
 		Assert.InRange(canvas.scaleFactor, 0.55f, 0.5839f);
 		float s = canvas.scaleFactor;
-		Game.Run("mouse " + (236 * s + 5) + " " + (246 * s + 5), "click RawImage", "wait 0.2");
+		Assert.DoesNotContain("Check:", Game.Run("mouse " + (256 * s - 5 * s) + " " + (256 * s), "click RawImage", "wait 0.2"));
+		Game.Run("click ButtonPaint", "mouse " + (236 * s + 5) + " " + (246 * s + 5), "click RawImage", "wait 0.2");
 		Assert.Equal(Color.black, Pixel(20, 5));
 		Assert.Contains("Check: desenho1/", Game.Run("mouse " + (256 * s - 5 * s) + " " + (256 * s), "click RawImage", "wait 0.2"));
 

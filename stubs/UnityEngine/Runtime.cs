@@ -146,8 +146,12 @@ namespace UnityEngine {
 	/// <summary>
 	/// Reads a local file at once: "file://" and "file:///" before a path both name it.
 	/// </summary>
-	public class WWW {
+	public class WWW : IDisposable {
 		byte[] bytes;
+
+		public void Dispose() {
+			bytes = null;
+		}
 
 		public string error { get; private set; }
 
