@@ -90,6 +90,9 @@ public class MainSceneTests {
 		string locale = EvviRelLocale.Instance.Locale;
 		EvviRelLocale.Instance.Locale = "Klingon";
 		Assert.Equal("Yes", EvviRelLocale.Instance.Value["yes"]);
+		File.WriteAllText(Game.Data + "/Resources/Strings/twice.txt", "yes=Yes\nyes=Again\n");
+		EvviRelLocale.Instance.Locale = "twice";
+		Assert.Equal("Again", EvviRelLocale.Instance.Value["yes"]);
 		EvviRelLocale.Instance.Locale = locale;
 	}
 

@@ -119,13 +119,12 @@ public class EvviRelLocale {
 		foreach(string line in lines){
 			if(IsLogEnabled)
 				Debug.Log(line);
-			// Only the text between the first and second '=' is kept as the value. Lines split on
-			// '\n' only, so a trailing '\r' stays on the value.
-			valueSplittedArray = line.Split('=');
+			// The value is all the text after the first '='; a '\r' of Windows line ends is dropped.
+			valueSplittedArray = line.TrimEnd('\r').Split(new char[] {'='}, 2);
 			if(valueSplittedArray.Length < 2)
 				continue;
-			// A duplicate key throws and abandons the whole load.
-			newDic.Add(valueSplittedArray[0], valueSplittedArray[1]);
+			// A key given twice takes its last value.
+			newDic[valueSplittedArray[0]] = valueSplittedArray[1];
 		}
 
 		if(IsLogEnabled)
