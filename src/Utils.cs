@@ -323,16 +323,18 @@ public class Utils
 				return default(T);
 			}
 
-			StreamReader reader = new StreamReader(readPath);
 			TextReader textReader = null;
-			if(usesCryto){
-				textReader = new StringReader(Crypto.decryptData(reader.ReadToEnd()));
-			}
-			else{
-				textReader = new StringReader(reader.ReadToEnd());
-			}
+			using (StreamReader reader = new StreamReader(readPath))
+			{
+				if(usesCryto){
+					textReader = new StringReader(Crypto.decryptData(reader.ReadToEnd()));
+				}
+				else{
+					textReader = new StringReader(reader.ReadToEnd());
+				}
 
-			reader.Close();
+				reader.Close();
+			}
 
 		    XmlSerializer deserializer = new XmlSerializer(typeof(T));
 
