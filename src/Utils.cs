@@ -44,10 +44,10 @@ public class Utils
 	private static PointsRegion __newPointsRegion;
 	private static int __yy;
 	private static int __xx;
-	private static int i31;
+	private static int forwardIndex;
 	private static bool __prevPixelSeed;
-	private static int i32;
-	private static int i33;
+	private static int backwardIndex;
+	private static int pixelIndex;
 
 	/// <summary>
 	/// A null name is dropped without any log.
@@ -588,11 +588,11 @@ public class Utils
 	/// </summary>
 	private static void scanLeftPixelsForBound(Color32[] colors, ref Color32 seedColor, Boolean[] persistentLayer, ref PointsRegion pointsRegion, ref int width)
 	{
-		for (int xxxx = pointsRegion.xLeft; xxxx >= 0; xxxx--)
+		for (int x = pointsRegion.xLeft; x >= 0; x--)
 		{
-			if (isPixelSeed(ref xxxx, ref pointsRegion.y, ref seedColor, ref colors, ref persistentLayer, ref width))
+			if (isPixelSeed(ref x, ref pointsRegion.y, ref seedColor, ref colors, ref persistentLayer, ref width))
 			{
-				pointsRegion.xLeft = xxxx;                  
+				pointsRegion.xLeft = x;                  
 			} else
 			{
 				break;
@@ -605,11 +605,11 @@ public class Utils
 	/// </summary>
 	private static void scanRightPixelsForBound(int workspaceWidth, Color32[] colors, ref Color32 seedColor, Boolean[] persistentLayer, ref PointsRegion pointsRegion, ref int width)
 	{
-		for (int xxxx = pointsRegion.xRight; xxxx < workspaceWidth; xxxx++)
+		for (int x = pointsRegion.xRight; x < workspaceWidth; x++)
 		{
-			if (isPixelSeed(ref xxxx, ref pointsRegion.y, ref seedColor, ref colors, ref persistentLayer, ref width))
+			if (isPixelSeed(ref x, ref pointsRegion.y, ref seedColor, ref colors, ref persistentLayer, ref width))
 			{
-				pointsRegion.xRight = xxxx;
+				pointsRegion.xRight = x;
 			} else
 			{
 				break;
@@ -641,12 +641,12 @@ public class Utils
 			__prevPixelSeed = false;
 			for (__xx = xLeft; __xx <= xRight; __xx++)
 			{
-				i31 = __yy * width + __xx;
+				forwardIndex = __yy * width + __xx;
 				// A pixel is fillable when it is unvisited, not a border, and either translucent
 				// or an exact RGBA match with the seed.
-				if (!resultRegion[__xx, __yy] && !persistentBorder[i31] &&
-				    (colors[i31].a < 255 || (seedColor.r == colors[i31].r && seedColor.g == colors[i31].g &&
-				                             seedColor.b == colors[i31].b && seedColor.a == colors[i31].a)))
+				if (!resultRegion[__xx, __yy] && !persistentBorder[forwardIndex] &&
+				    (colors[forwardIndex].a < 255 || (seedColor.r == colors[forwardIndex].r && seedColor.g == colors[forwardIndex].g &&
+				                                      seedColor.b == colors[forwardIndex].b && seedColor.a == colors[forwardIndex].a)))
 				{
 					if (!__prevPixelSeed)
 					{
@@ -690,11 +690,11 @@ public class Utils
 			__prevPixelSeed = false;
 			for (__xx = xLeft; __xx <= xRight; __xx++)
 			{
-				i32 = __yy * width + __xx;
+				backwardIndex = __yy * width + __xx;
 				if (!resultRegion[__xx, __yy] &&
-				    !persistentBorder[i32] &&
-				    (colors[i32].a < 255 ||
-				 	(seedColor.r == colors[i32].r && seedColor.g == colors[i32].g && seedColor.b == colors[i32].b && seedColor.a == colors[i32].a)))
+				    !persistentBorder[backwardIndex] &&
+				    (colors[backwardIndex].a < 255 ||
+				 	(seedColor.r == colors[backwardIndex].r && seedColor.g == colors[backwardIndex].g && seedColor.b == colors[backwardIndex].b && seedColor.a == colors[backwardIndex].a)))
 				{
 					if (!__prevPixelSeed)
 					{
@@ -727,10 +727,10 @@ public class Utils
 	/// </summary>
 	private static bool isPixelSeed(ref int x, ref int y, ref Color32 seedColor, ref Color32[] colors, ref bool[] persistentBorder, ref int width)
 	{
-		i33 = y * width + x;
-		if (persistentBorder[i33]) { return false; }
-		if (colors[i33].a < 255) { return true; }
-		if (seedColor.r != colors[i33].r || seedColor.g != colors[i33].g || seedColor.b != colors[i33].b || seedColor.a != colors[i33].a)
+		pixelIndex = y * width + x;
+		if (persistentBorder[pixelIndex]) { return false; }
+		if (colors[pixelIndex].a < 255) { return true; }
+		if (seedColor.r != colors[pixelIndex].r || seedColor.g != colors[pixelIndex].g || seedColor.b != colors[pixelIndex].b || seedColor.a != colors[pixelIndex].a)
 			return false;
 		
 		return true;
