@@ -29,19 +29,19 @@ public class Achievement : IXmlSerializable  {
 	/// name.
 	/// </summary>
 	public void WriteXml(XmlWriter writer) {
-		writer.WriteElementString("AchievementName",(string)AchievementName);
-		writer.WriteElementString("DrawingName",(string)DrawingName);
-		writer.WriteElementString("Percent",(string)Percent.ToString());
-		writer.WriteElementString("ColorValue",(string)ColorValue);
-		writer.WriteElementString("IsSecret",(string)IsSecret.ToString());
+		writer.WriteElementString("AchievementName",AchievementName);
+		writer.WriteElementString("DrawingName",DrawingName);
+		writer.WriteElementString("Percent",Percent.ToString());
+		writer.WriteElementString("ColorValue",ColorValue);
+		writer.WriteElementString("IsSecret",IsSecret.ToString());
 		
 		// An empty or null IdList writes no element, and ReadXml then leaves IdList null.
 		if(IdList != null && IdList.Count > 0) {
 			writer.WriteStartElement("IdList");
 			// The count is written first so that ReadXml knows how many id elements to read.
-			writer.WriteElementString("IdsCount",(string)IdList.Count.ToString());
+			writer.WriteElementString("IdsCount",IdList.Count.ToString());
 		    for(int i = 0; i < IdList.Count; i++) {
-		        writer.WriteElementString("IdList",(string)IdList[i]);
+		        writer.WriteElementString("IdList",IdList[i]);
 		    }
 			writer.WriteEndElement();
 		}

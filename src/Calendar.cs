@@ -216,8 +216,8 @@ public class Calendar : MonoBehaviour
 		// At most 6 leading cells plus 31 days, so the last index is 36, inside the 42 cells.
 		while (dt.Month == currentDate.Month)
 		{
-			ValidateBtn(listTexts[(offset)], listBgClick[(offset)], dt);
-			listTexts[(offset)].text = dt.Day.ToString();
+			ValidateBtn(listTexts[offset], listBgClick[offset], dt);
+			listTexts[offset].text = dt.Day.ToString();
 			dt = dt.AddDays(1);
 			offset++;
 		}

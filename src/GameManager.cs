@@ -120,8 +120,7 @@ public class GameManager : MonoBehaviour {
 	}
 	
 	public Color GetRandomColor() {
-		Color c = new Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value,	1.0f);
-		return c;
+		return new Color(UnityEngine.Random.value, UnityEngine.Random.value, UnityEngine.Random.value,	1.0f);
 	}
 	
 	/// <summary>

@@ -93,9 +93,9 @@ public class PaintMain : MonoBehaviour {
 			www = new WWW ("file://" + path);
         }
 
-		yield return www as WWW;
+		yield return www;
 
-        tex = www.texture as Texture2D;
+        tex = www.texture;
         www.Dispose();
 
         Vector2 size = new Vector2(tex.width, tex.height);
@@ -147,7 +147,7 @@ public class PaintMain : MonoBehaviour {
 
                 var deltaDistance = firstDistance - secondDistance;
 
-                pinch = deltaDistance * 1 * 0.02f;
+                pinch = deltaDistance * 0.02f;
 
 				float sUP = 0.3125f * canvasPaint.scaleFactor + 0.5f;
 

@@ -40,7 +40,6 @@ public class PanelAchievement : MonoBehaviour {
 	{
 		items.ForEach(go => { 
 			Destroy(go);
-			return;
 		});
 
 		items.Clear();
