@@ -11,8 +11,7 @@ using System.Threading;
 public class AchievementManager : MonoBehaviour {
 	private const string ACHIEVEMENTS_FILE = "achievements.dat";
 	/// <summary>
-	/// Passed as the crypto flag when the saved file is read back. Saving passes its own literal
-	/// flags rather than this constant.
+	/// Passed as the crypto flag when the saved file is written and read back.
 	/// </summary>
 	private const bool usesCrypto = false;
 		
@@ -528,6 +527,6 @@ public class AchievementManager : MonoBehaviour {
 
 	public void SaveAchievements() {
 		List<Achievement> serializable = Utils.ConvertAchievementDicToSerializable(AchievementDic);
-		Utils.SerializeToXMLFile<List<Achievement>>(Utils.GetResourcesPath() + "/" + ACHIEVEMENTS_FILE, serializable, true, false);
+		Utils.SerializeToXMLFile<List<Achievement>>(Utils.GetResourcesPath() + "/" + ACHIEVEMENTS_FILE, serializable, true, usesCrypto);
 	}
 }
