@@ -332,8 +332,6 @@ public class Utils
 				else{
 					textReader = new StringReader(reader.ReadToEnd());
 				}
-
-				reader.Close();
 			}
 
 		    XmlSerializer deserializer = new XmlSerializer(typeof(T));
